@@ -21,13 +21,13 @@ public class BatteryMeter : MonoBehaviour
     {
         for (int i = 0; i < _units.Length; i++)
         {
-            // Unit i stays lit while energy exceeds (i+1)/n; with 5 units and 0.5 energy, units 0
-            // and 1 show.
-            _units[i].enabled = energyFraction > (i + 1) / (float)_units.Length;
+            // Unit i stays lit while energy exceeds i/n; with 5 units and 0.5 energy, units 0 to 2
+            // show.
+            _units[i].enabled = energyFraction > i / (float)_units.Length;
         }
 
-        // Leftmost unit dark means energy is at or below 1/n, so the banner shows before energy
-        // reaches zero.
+        // Leftmost unit dark means energy is at or below zero, so the banner shows once the cell is
+        // empty.
         if (_units[0].enabled == false)
         {
             GOBanner.SetActive(true);
