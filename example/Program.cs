@@ -70,8 +70,12 @@ public static class Game
         titleObject.AddComponent<Animator>();
         Title = titleObject.AddComponent<AnimationTrigger>();
         Meter = New("BatteryMeter").AddComponent<BatteryMeter>();
-        for (int i = 1; i <= 5; i++) New("Image" + i, i).transform.parent = Meter.transform;
-        Meter.GetComponentsInChildren<Transform>().Skip(1).ToList().ForEach(t => t.gameObject.AddComponent<Image>());
+        for (int i = 1; i <= 5; i++)
+        {
+            var unit = New("Image" + i, i);
+            unit.transform.parent = Meter.transform;
+            unit.AddComponent<Image>();
+        }
         Meter.GOBanner = GameOverBanner = Hidden("GameOverBanner");
 
         var sounds = New("Sounds").AddComponent<SoundEffectOrchestrator>();
