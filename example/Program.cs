@@ -42,7 +42,6 @@ public static class Game
         Camera = New("Camera", 0, 20, 30);
         var sweep = Camera.AddComponent<CameraMove>();
         sweep.Camera = Camera;
-        sweep.IsMoving = true;
         sweep.StartPos = New("IntroStart", 0, 20, 30).transform;
         sweep.StartPos.rotation = new Quaternion(0.5f, 0, 0, 0.866f);
         sweep.EndPos = New("BehindCell", 0, 3, -8).transform;
@@ -114,7 +113,7 @@ public static class Game
         float.TryParse(words.ElementAtOrDefault(1), CultureInfo.InvariantCulture, out float seconds);
         switch (words.FirstOrDefault())
         {
-            case "start": Click("Start", () => { Menu.StartClicked(); Title.RunAnimation(); }, MainMenu); break;
+            case "start": Click("Start", () => { Menu.StartClicked(); Title.RunAnimation(); Camera.GetComponent<CameraMove>().SetIsMoving(true); }, MainMenu); break;
             case "quit": Click("Quit", Menu.QuitClicked, MainMenu); break;
             case "restart": Click("Restart", GM.RestartGame, GameOverBanner, WinBanner); break;
             case "left" when seconds > 0: Hold(seconds, KeyCode.A); break;

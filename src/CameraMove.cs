@@ -43,6 +43,11 @@ public class CameraMove : MonoBehaviour
     public void SetIsMoving(bool moving)
     {
         IsMoving = moving;
+        if (IsMoving)
+        {
+            // The sweep times from when it is set moving, not from the scene's start.
+            startTime = Time.time;
+        }
     }
     
 }

@@ -56,7 +56,10 @@ public class GameTests
     [Fact]
     public void IntroSweepEndsBehindTheCellThenFollows()
     {
-        Play("start", "wait 5");
+        // A wait on the menu first: the sweep still starts from the top.
+        Play("wait 5", "start", "wait 1");
+        Assert.True(Game.Camera.GetComponent<CameraMove>().enabled);
+        Game.Do("wait 4");
         Assert.False(Game.Camera.GetComponent<CameraMove>().enabled);
         Assert.True(Game.Camera.GetComponent<Follow>().enabled);
         Assert.True(At.z > 10);
