@@ -6,9 +6,9 @@ public class Puddle : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Any collider entering drains energy, so only objects carrying CellStats should reach
-        // this trigger.
+        // Only an object carrying CellStats is emptied; any other collider passes.
         StatsScript = other.gameObject.GetComponent<CellStats>();
+        if (StatsScript == null) return;
         StatsScript.DischargeAllEnergy();
     }
 

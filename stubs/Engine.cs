@@ -108,6 +108,8 @@ namespace UnityEngine
             }
         }
 
+        public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(r => r.routine == routine);
+
         internal void RunCoroutines()
         {
             foreach (var due in routines.Where(r => r.wake <= Time.frame).ToList())

@@ -84,10 +84,22 @@ public class GameTests
         Play("start", "wait 5", "wait 1.2");
         Assert.Equal(80, Stats.Energy);
         Assert.Equal(4, Units);
+        // A crate and a second, parked cell come in while the first cell is inside.
+        var crate = new GameObject("Crate");
+        crate.transform.position = new Vector3(-5, 0, 40);
+        crate.AddComponent<Rigidbody>();
+        crate.AddComponent<Collider>();
+        var second = new GameObject("SecondCell");
+        second.transform.position = new Vector3(5, 0, 40);
+        second.AddComponent<Rigidbody>();
+        second.AddComponent<Collider>();
+        second.AddComponent<PowerCellMovement>().Ismoving = false;
+        second.AddComponent<CellStats>().GM = Game.GM;
         Assert.Equal(0.5, Travel("wait 0.2"), 2);
         Game.Do("wait 1");
         Assert.Equal(80, Stats.Energy);
         Assert.Equal(4, Travel("wait 0.2"), 2);
+        Assert.Equal(60, second.GetComponent<CellStats>().Energy);
     }
 
     [Fact]
@@ -101,12 +113,22 @@ public class GameTests
         Assert.Equal((20, 1, false), (Stats.Energy, Units, Game.GameOverBanner.activeSelf));
         Game.Do("wait 1");
         Assert.Equal((0, 0, true, false), (Stats.Energy, Units, Game.GameOverBanner.activeSelf, Moving));
+        // Out of the charger and back in within a second: one drain goes on, not two.
+        Play("start", "wait 5", "right 0.2", "wait 5.5", "left 0.84", "right 0.1");
+        Assert.Equal(20, Stats.Energy);
+        Game.Do("wait 1");
+        Assert.Equal(0, Stats.Energy);
     }
 
     [Fact]
     public void PuddleEmptiesTheCellAndEndsPlay()
     {
-        Play("start", "wait 10");
+        Play("start");
+        var crate = new GameObject("Crate");
+        crate.transform.position = new Vector3(0, 0, 80);
+        crate.AddComponent<Rigidbody>();
+        crate.AddComponent<Collider>();
+        Game.Do("wait 10");
         Assert.Equal((0, true, false), (Stats.Energy, Game.GameOverBanner.activeSelf, Moving));
     }
 
