@@ -29,6 +29,16 @@ public class GameTests
         return text.ToString();
     }
 
+    // An object that moves through triggers: a box with a body, at x, z.
+    static GameObject Body(string name, float x, float z)
+    {
+        var body = new GameObject(name);
+        body.transform.position = new Vector3(x, 0, z);
+        body.AddComponent<Rigidbody>();
+        body.AddComponent<Collider>();
+        return body;
+    }
+
     static float Travel(string command)
     {
         float z = At.z;
@@ -85,14 +95,8 @@ public class GameTests
         Assert.Equal(80, Stats.Energy);
         Assert.Equal(4, Units);
         // A crate and a second, parked cell come in while the first cell is inside.
-        var crate = new GameObject("Crate");
-        crate.transform.position = new Vector3(-5, 0, 40);
-        crate.AddComponent<Rigidbody>();
-        crate.AddComponent<Collider>();
-        var second = new GameObject("SecondCell");
-        second.transform.position = new Vector3(5, 0, 40);
-        second.AddComponent<Rigidbody>();
-        second.AddComponent<Collider>();
+        Body("Crate", -5, 40);
+        var second = Body("SecondCell", 5, 40);
         second.AddComponent<PowerCellMovement>().Ismoving = false;
         second.AddComponent<CellStats>().GM = Game.GM;
         Assert.Equal(0.5, Travel("wait 0.2"), 2);
@@ -124,10 +128,7 @@ public class GameTests
     public void PuddleEmptiesTheCellAndEndsPlay()
     {
         Play("start");
-        var crate = new GameObject("Crate");
-        crate.transform.position = new Vector3(0, 0, 80);
-        crate.AddComponent<Rigidbody>();
-        crate.AddComponent<Collider>();
+        Body("Crate", 0, 80);
         Game.Do("wait 10");
         Assert.Equal((0, true, false), (Stats.Energy, Game.GameOverBanner.activeSelf, Moving));
     }
