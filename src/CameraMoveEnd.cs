@@ -32,8 +32,8 @@ public class CameraMoveEnd : MonoBehaviour
             float fracJourney = distCovered / journeyLength;
             // Blends from the camera's current pose each frame, so the camera eases in and slows
             // near the end.
-            Camera.transform.position = Vector3.Lerp(Camera.gameObject.transform.position, EndPos.position, fracJourney);
-            Camera.transform.rotation = Quaternion.Lerp(Camera.gameObject.transform.rotation, EndPos.rotation, fracJourney);
+            Camera.transform.position = Vector3.Lerp(Camera.transform.position, EndPos.position, fracJourney);
+            Camera.transform.rotation = Quaternion.Lerp(Camera.transform.rotation, EndPos.rotation, fracJourney);
 
         }
     }

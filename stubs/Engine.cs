@@ -39,7 +39,6 @@ namespace UnityEngine
             Engine.Scene.Add(this);
         }
 
-        public GameObject gameObject => this;
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
