@@ -45,12 +45,12 @@ public class PowerCellMovement : MonoBehaviour
         }
     }
 
-    public void ChangeSpeed(float ReduceAmount)
+    public void ChangeSpeed(float factor)
     {
         // A factor below 1 slows the cell; the charger multiplies by 0.125 on entry and by 8 on
         // exit to restore.
-        _movementSpeed *= ReduceAmount;
-        _travelSpeed *= ReduceAmount;
+        _movementSpeed *= factor;
+        _travelSpeed *= factor;
     }
     public void SetCellVelocity(Vector3 newVel)
     {
